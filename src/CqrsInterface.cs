@@ -33,4 +33,17 @@ namespace Tallenex.InfiniBim.SyncApi
         /// </summary>
         FileUploadDto UploadFile(String file);
     }
+
+    public class Serializer : ISerializer
+    {
+        public String Serialize(Object data)
+        {
+            return JsonConvert.SerializeObject(data);
+        }
+
+        public T Deserialize<T>(String data)
+        {
+            return JsonConvert.DeserializeObject<T>(data);
+        }
+    }
 }

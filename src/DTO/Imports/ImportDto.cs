@@ -5,6 +5,33 @@ using System.Linq;
 
 namespace Tallenex.InfiniBim.SyncApi.DTO.Imports
 {
+    public class ImportDto
+    {
+        [JsonProperty("project_id")]
+        public String ProjectId = null;
+
+        [JsonProperty("categories", NullValueHandling = NullValueHandling.Ignore)]
+        public SyncCategoryDto[] Categories = null;
+
+        [JsonProperty("relations", NullValueHandling = NullValueHandling.Ignore)]
+        public RelationDto[] Relations = null;
+
+        [JsonProperty("systems", NullValueHandling = NullValueHandling.Ignore)]
+        public SystemDto[] Systems = null;
+
+        [JsonProperty("system_types", NullValueHandling = NullValueHandling.Ignore)]
+        public SystemTypeDto[] SystemTypes = null;
+    }
+
+    public class FileUploadDto
+    {
+        [JsonProperty("id")]
+        public String Id = null;
+
+        [JsonProperty("size")]
+        public int Size;
+    }
+
     public class QueryDto {
         [JsonProperty("project_id")]
         public String ProjectId = null;

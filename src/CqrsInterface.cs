@@ -46,4 +46,67 @@ namespace Tallenex.InfiniBim.SyncApi
             return JsonConvert.DeserializeObject<T>(data);
         }
     }
+
+    public class CqrsInterface : ICqrsInterface
+    {
+        private readonly HttpClient client;
+        private readonly ISerializer serializer;
+
+        public CqrsInterface(HttpClient client, ISerializer serializer)
+        {
+            this.client = client;
+            this.serializer = serializer;
+        }
+
+        public String Import(ImportDto data)
+        {
+            return ImportAsync(data).GetAwaiter().GetResult();
+        }
+
+        public T Import<T>(ImportDto data)
+        {
+            return ImportAsync<T>(data).GetAwaiter().GetResult();
+        }
+
+        public ImportDto Query(QueryDto query)
+        {
+            return QueryAsync(query).GetAwaiter().GetResult();
+        }
+
+        public T Query<T>(QueryDto query)
+        {
+            return QueryAsync<T>(query).GetAwaiter().GetResult();
+        }
+
+        public Task<String> ImportAsync(ImportDto data)
+        {
+            return PostAsync("import", serializer.Serialize(data), "application/json");
+        }
+
+        public async Task<T> ImportAsync<T>(ImportDto data)
+        {
+            return serializer.Deserialize<T>(await ImportAsync(data));
+        }
+
+        public Task<ImportDto> QueryAsync(QueryDto query)
+        {
+            return QueryAsync<ImportDto>(query);
+        }
+
+        public async Task<T> QueryAsync<T>(QueryDto query)
+        {
+            return serializer.Deserialize<T>(await PostAsync("query", serializer.Serialize(query), "application/json"));
+        }
+
+        public FileUploadDto UploadFile(String file)
+        {
+            return serializer.Deserialize<FileUploadDto>(PostAsync("upload", file, "text/plain").GetAwaiter().GetResult());
+        }
+
+        private async Task<String> PostAsync(String path, String body, String mediaType)
+        {
+            var response = await client.PostAsync(path, new StringContent(body, System.Text.Encoding.UTF8, mediaType));
+            return await response.Content.ReadAsStringAsync();
+        }
+    }
 }

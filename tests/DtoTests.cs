@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using System;
 using Tallenex.InfiniBim.SyncApi.DTO.Imports;
 using Tallenex.InfiniBim.SyncApi.DTO.Mappings;
 using Xunit;
